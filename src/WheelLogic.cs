@@ -20,7 +20,7 @@ public class WheelLogic : MonoBehaviour {
 		if (takenOffBool.GetComponent<TakenOffBoolLogic>().takenOff) {
 			// && binds tighter than ||, so reaching "FinalCheckpoint" counts as a landing whatever
 			// the gear or speed.
-			if (other.gameObject.tag == "Runway" && GetComponentInParent<LandingGear> ().GearDown && GetComponentInParent<Aircraft> ().GetAirspeedKnots () < 80f || other.gameObject.name == "FinalCheckpoint") {
+			if (other.gameObject.tag == "Runway" && GetComponentInParent<FlightSystem> ().landingGearBoolean && GetComponentInParent<FlightSystem> ().airplaneSpeed < 80f || other.gameObject.name == "FinalCheckpoint") {
 				landed = true;
 			} 
 			else if (landed == false) {
@@ -33,7 +33,7 @@ public class WheelLogic : MonoBehaviour {
 		}
 
 		// Before takeoff, any contact with the gear up ends the level.
-		if (takenOffBool.GetComponent<TakenOffBoolLogic> ().takenOff == false && GetComponentInParent<LandingGear>().GearDown == false)
+		if (takenOffBool.GetComponent<TakenOffBoolLogic> ().takenOff == false && GetComponentInParent<FlightSystem>().landingGearBoolean == false)
 		{
 			Debug.Log (other.gameObject.name);
 
