@@ -314,20 +314,10 @@ public class JobTests {
 		PassCheckpoints ();
 		Do ($"enter {P} FinalCheckpoint", "frames 125");
 		Assert.Equal (0, PlayerPrefs.GetInt ("level2Locked"));
-		Assert.Equal ("L E V E L: 2", TextOf ("LevelText"));
-		Assert.Equal ("level_2", SpriteOf ("LevelImage"));
-		Assert.True (Playing ("MusicManager"));
-		Assert.EndsWith ("cross-promotion: interstitial\nads: interstitial ad\n", output.ToString ());
-		Do ("tap moreAppsClicked");
-		Assert.EndsWith ("ads: more apps page\n", output.ToString ());
+		AssertResultScreen (3, 2);
+		Screen (3, 1);
 		Do ("tap nextMissionClicked", "frames 2");
 		Assert.NotNull (Find ("Level_2"));
-		Screen (3, 1);
-		Do ("tap replayClicked", "frames 2");
-		Assert.NotNull (Find ("Level_1"));
-		Screen (3, 1);
-		Do ("tap mainMenuClicked", "frames 1");
-		Assert.Equal (0, Engine.scene);
 	}
 
 	[Fact]
@@ -335,15 +325,21 @@ public class JobTests {
 	{
 		Fly ();
 		Do ($"enter {P} CrashTrigger", "frames 125");
-		Assert.Equal ("L E V E L: 1", TextOf ("LevelText"));
-		Assert.Equal ("level_1", SpriteOf ("LevelImage"));
+		AssertResultScreen (4, 1);
+	}
+
+	// The level completed or failed screen of level 1, showing level N, and its buttons.
+	void AssertResultScreen (int scene, int shown)
+	{
+		Assert.Equal ("L E V E L: " + shown, TextOf ("LevelText"));
+		Assert.Equal ("level_" + shown, SpriteOf ("LevelImage"));
 		Assert.True (Playing ("MusicManager"));
 		Assert.EndsWith ("cross-promotion: interstitial\nads: interstitial ad\n", output.ToString ());
 		Do ("tap moreAppsClicked");
 		Assert.EndsWith ("ads: more apps page\n", output.ToString ());
 		Do ("tap replayClicked", "frames 2");
 		Assert.NotNull (Find ("Level_1"));
-		Screen (4, 1);
+		Screen (scene, 1);
 		Do ("tap mainMenuClicked", "frames 1");
 		Assert.Equal (0, Engine.scene);
 	}
