@@ -54,11 +54,11 @@ public static class Scenes {
 		return sprites;
 	}
 
-	static Sprite[] LevelSprites (int count)
+	static Sprite[] LevelSprites (int count, int first = 1)
 	{
 		string[] names = new string [count];
 		for (int i = 0; i < count; i++) {
-			names [i] = "level_" + (i + 1);
+			names [i] = "level_" + (i + first);
 		}
 		return Sprites (names);
 	}
@@ -178,7 +178,7 @@ public static class Scenes {
 		LevelCompleted screen = Make ("LevelCompleted", null).AddComponent<LevelCompleted> ();
 		screen.rewardText = Label ("LevelText", null, "");
 		screen.levelImage = Make ("LevelImage", null).AddComponent<Image> ();
-		screen.levelSprites = LevelSprites (16);
+		screen.levelSprites = LevelSprites (16, 0);
 	}
 
 	static void Failed ()

@@ -19,7 +19,7 @@ public class LevelCompleted : MonoBehaviour
 		levelCleared = PlayerPrefs.GetInt ("levelSelected");
 
 		// The label is built before the increment, so it shows the level that was just cleared.
-		rewardText.text = "L E V E L: " + (levelCleared + 1);
+		rewardText.text = "L E V E L: " + levelCleared;
 
 		levelCleared++;
 

@@ -314,7 +314,7 @@ public class JobTests {
 		PassCheckpoints ();
 		Do ($"enter {P} FinalCheckpoint", "frames 125");
 		Assert.Equal (0, PlayerPrefs.GetInt ("level2Locked"));
-		AssertResultScreen (3, 2);
+		AssertResultScreen (3, 1);
 		Screen (3, 1);
 		Do ("tap nextMissionClicked", "frames 2");
 		Assert.NotNull (Find ("Level_2"));
@@ -366,7 +366,7 @@ public class JobTests {
 	public void NextMissionStopsAtTheLastLevel ()
 	{
 		Screen (3, 15);
-		Assert.Equal ("level_16", SpriteOf ("LevelImage"));
+		Assert.Equal ("level_15", SpriteOf ("LevelImage"));
 		Assert.Equal (0, PlayerPrefs.GetInt ("level16Locked"));
 		Do ("tap nextMissionClicked");
 		Assert.Equal (15, PlayerPrefs.GetInt ("levelSelected"));
