@@ -133,7 +133,6 @@ public class MainMenuUIManager : MonoBehaviour {
 	public void SelectLevelNextButtonPressed()
 	{
 		GameObject.Find ("SoundManager").GetComponent<SoundManager> ().playSound ();
-		GameObject.Find ("SoundManager").GetComponent<SoundManager> ().playSound ();
 
 		// Only an unlocked level (0) loads; a value of 1 shows the locked popup, and any other
 		// value does nothing.
