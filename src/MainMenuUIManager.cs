@@ -10,10 +10,10 @@ public class MainMenuUIManager : MonoBehaviour {
 	public Sprite[] levelSprites;
 
 	/// <summary>
-	/// Zero-based page index; level number is levelCount + 1, and prefs keys use the 1-based
+	/// Zero-based page index; level number is levelIndex + 1, and prefs keys use the 1-based
 	/// number.
 	/// </summary>
-	private int levelCount;
+	private int levelIndex;
 
 	public GameObject levelNextArrow;
 	public GameObject levelPreviousArrow;
@@ -36,22 +36,22 @@ public class MainMenuUIManager : MonoBehaviour {
 		}
 
 		// Clears the LOCKED label every frame once the shown level is unlocked.
-		if (PlayerPrefs.GetInt ("level" + (levelCount + 1) + "Locked") == 0) {
+		if (PlayerPrefs.GetInt ("level" + (levelIndex + 1) + "Locked") == 0) {
 			lockStatus.text = string.Empty;
 		}
 
-		if (levelCount == 0) {
+		if (levelIndex == 0) {
 			levelPreviousArrow.gameObject.SetActive (false);
 			levelNextArrow.gameObject.SetActive (true);
 		}
 
 		// Paging runs 0 to 9, matching the ten levels seeded in GlobalGameObject.
-		if (levelCount > 0 && levelCount < 9) {
+		if (levelIndex > 0 && levelIndex < 9) {
 			levelPreviousArrow.gameObject.SetActive (true);
 			levelNextArrow.gameObject.SetActive (true);
 		}
 
-		if (levelCount == 9) {
+		if (levelIndex == 9) {
 			levelPreviousArrow.gameObject.SetActive (true);
 			levelNextArrow.gameObject.SetActive (false);
 		}
@@ -90,14 +90,14 @@ public class MainMenuUIManager : MonoBehaviour {
 	{
 		GameObject.Find ("SoundManager").GetComponent<SoundManager> ().playSound ();
 
-		// Arrow visibility in Update keeps levelCount within 0 to 9, so levelSprites needs at
+		// Arrow visibility in Update keeps levelIndex within 0 to 9, so levelSprites needs at
 		// least ten entries.
-		levelCount++;
-		levelImage.sprite = levelSprites [levelCount];
+		levelIndex++;
+		levelImage.sprite = levelSprites [levelIndex];
 
-		levelNumber.text = "L E V E L : " + (levelCount + 1);
+		levelNumber.text = "L E V E L : " + (levelIndex + 1);
 
-		if (PlayerPrefs.GetInt ("level" + (levelCount + 1) + "Locked") == 1) {
+		if (PlayerPrefs.GetInt ("level" + (levelIndex + 1) + "Locked") == 1) {
 			lockStatus.text = "LOCKED";
 		} else {
 			lockStatus.text = string.Empty;
@@ -108,12 +108,12 @@ public class MainMenuUIManager : MonoBehaviour {
 	{
 		GameObject.Find ("SoundManager").GetComponent<SoundManager> ().playSound ();
 
-		levelCount--;
-		levelImage.sprite = levelSprites [levelCount];
+		levelIndex--;
+		levelImage.sprite = levelSprites [levelIndex];
 
-		levelNumber.text = "L E V E L : " + (levelCount + 1);
+		levelNumber.text = "L E V E L : " + (levelIndex + 1);
 
-		if (PlayerPrefs.GetInt ("level" + (levelCount + 1) + "Locked") == 1) {
+		if (PlayerPrefs.GetInt ("level" + (levelIndex + 1) + "Locked") == 1) {
 			lockStatus.text = "LOCKED";
 		} else {
 			lockStatus.text = string.Empty;
@@ -136,13 +136,13 @@ public class MainMenuUIManager : MonoBehaviour {
 
 		// Only an unlocked level (0) loads; a value of 1 shows the locked popup, and any other
 		// value does nothing.
-		if (PlayerPrefs.GetInt ("level" + (levelCount + 1) + "Locked") == 0) {
+		if (PlayerPrefs.GetInt ("level" + (levelIndex + 1) + "Locked") == 0) {
 
-			PlayerPrefs.SetInt ("levelSelected", levelCount + 1);
+			PlayerPrefs.SetInt ("levelSelected", levelIndex + 1);
 			PlayerPrefs.Save ();
 
 			Application.LoadLevel (1);
-		} else if (PlayerPrefs.GetInt ("level" + (levelCount + 1) + "Locked") == 1) {
+		} else if (PlayerPrefs.GetInt ("level" + (levelIndex + 1) + "Locked") == 1) {
 			GameObject.Find ("PopupManager").GetComponent<PopUpManager> ().DisplayPopUp ();
 
 			GameObject.Find ("PopupManager").GetComponent<PopUpManager> ().popUpHeadingText.text = "Sorry";
