@@ -111,11 +111,9 @@ public class FlightSystem : MonoBehaviour {
 			}
 			else {
 				
-				float yAngleDifference = 0f;
-
 				// Sideways stick yaws at 0.8 degrees per frame per unit of input, opposite in sign
 				// to the roll it also applies.
-				yAngleDifference = -xValue * 0.8f;
+				float yAngleDifference = -xValue * 0.8f;
 
 				airplane.transform.localEulerAngles = new Vector3 (airplane.transform.localEulerAngles.x + (pitchCalculation * yValue), airplane.transform.localEulerAngles.y + yAngleDifference, airplane.transform.localEulerAngles.z + (pitchCalculation * xValue));
 			}
